@@ -138,11 +138,7 @@ public class Scene {
         Text("End current score", end, "");
         var endGamePanel = end.AddComponent<EndGamePanel>();
 
-        var howTo = Make("HowToPanel", background);
-        Image("Page 1", howTo, Ui("EN/tut1"));
-        Image("Page 2", howTo, Ui("EN/tut2"));
-        var howToPanel = howTo.AddComponent<HowToPanel>();
-
+        // Made before the how-to panel: Unity fixes no order among the Starts.
         var language = Make("LanguagePanel", background);
         var enSprite = new Sprite { name = "language EN" };
         var languageButton = Image("Language", language, enSprite);
@@ -150,6 +146,11 @@ public class Scene {
         var languagePanel = language.AddComponent<LanguagePanel>();
         languagePanel.enSprite = enSprite;
         languagePanel.cnSprite = new Sprite { name = "language CN" };
+
+        var howTo = Make("HowToPanel", background);
+        Image("Page 1", howTo, Ui("EN/tut1"));
+        Image("Page 2", howTo, Ui("EN/tut2"));
+        var howToPanel = howTo.AddComponent<HowToPanel>();
 
         var score = Make("ScorePanel");
         Text("Score", score, "");

@@ -14,10 +14,10 @@ public class HowToPanel : MonoBehaviour {
 	private Sprite[] pagesCN = new Sprite[2];
 
 	/// <summary>
-	/// This runs in Start, not Awake, so it registers itself after the Awake-based panels but in
-	/// the same frame as LanguagePanel.Start, whose call order is not fixed.
+	/// Runs in Awake so the manager holds this panel before any Start; LanguagePanel.Start calls
+	/// ChangeLanguage on it when the saved language is CN.
 	/// </summary>
-	void Start () {
+	void Awake () {
 		// Assigns this script in the manager
 		Game.Manager.MenuManager.howToPanel = this;
 		// Gets the two pictures for assigning in array

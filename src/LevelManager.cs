@@ -239,7 +239,7 @@ public class LevelManager : MonoBehaviour {
                 indices.Add(i);
 	    }
         if (indices.Count == 0) {
-            StartCoroutine(SpawnFireball());
+            StartCoroutine(SpawnFireball(false));
             yield break;
         }
 
@@ -267,9 +267,9 @@ public class LevelManager : MonoBehaviour {
 
     /// <summary>
     /// toBeExploded marks a slot busy from the start of its warning. When all five are busy, ice is
-    /// tried instead.
+    /// tried instead, unless this call is ice's own fallback.
     /// </summary>
-    private IEnumerator SpawnFireball() {
+    private IEnumerator SpawnFireball(bool fallBackToIce = true) {
         List<int> indices = new List<int>();
         // The loop bound comes from fireballWaypoints but indexes fireBallInstance, so both
         // lengths must match.
@@ -279,7 +279,8 @@ public class LevelManager : MonoBehaviour {
         }
 
         if (indices.Count == 0) {
-            StartCoroutine(SpawnIce());
+            if (fallBackToIce)
+                StartCoroutine(SpawnIce());
             yield break;
         }
 

@@ -245,6 +245,9 @@ public class MainMenuPanel : MonoBehaviour
 		currentScoreGO.SetActive (true);
 		// Turns on the blurring
 		blur.enabled = true;
+		// A lost game can't be resumed
+		resumeButton.SetActive (false);
+		pauseMessage.SetActive (false);
 		// Sets the high score after current score is set
 		SetCurrentHighScore ();
 	

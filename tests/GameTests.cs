@@ -143,7 +143,7 @@ public class GameTests : IDisposable {
     }
 
     [Theory]
-    [InlineData("onlyIce=true", "1", 7.5f)]
+    [InlineData("onlyIce=true", "0.25", 3.75f)]
     [InlineData("onlyLightning=true", "0.5", 5f)]
     public void AKindWithAllSlotsBusyFallsBackToFireballs(string only, string rest, float fallback) {
         var scene = Play(only, "restHazardsTime=" + rest, "spawnGhosts=false");
@@ -151,6 +151,8 @@ public class GameTests : IDisposable {
         Assert.Equal(0, Count("WarningFire(Clone)"));
         Host.Run(0.2f);
         Assert.Equal(1, Count("WarningFire(Clone)"));
+        // Once the fireball slots are busy too, the hazard is skipped.
+        Host.Run(3);
         Assert.False(scene.level.gameEnded);
     }
 
