@@ -7,7 +7,7 @@ public class CameraFitter : MonoBehaviour {
     void Start() {
         // The point distance becomes the visible width, and orthographicSize is half the height. A
         // width of 10 at 1080x1920 gives about 8.89.
-        float targetCameraHeight = Vector2.Distance(point1.transform.position, point2.transform.position);
-        Camera.main.orthographicSize = targetCameraHeight * Screen.height / Screen.width * .5f;
+        float targetCameraWidth = Vector2.Distance(point1.transform.position, point2.transform.position);
+        Camera.main.orthographicSize = targetCameraWidth * Screen.height / Screen.width * .5f;
     }
 }
