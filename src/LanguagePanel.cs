@@ -6,8 +6,8 @@ using UnityEngine.UI;
 /// </summary>
 public class LanguagePanel : MonoBehaviour {
 
-    // A reference to the button image
-    private Button imageSprite;
+    // A reference to the language button
+    private Button languageButton;
     // The english sprite
     public Sprite enSprite;
     // The chinese sprite
@@ -19,8 +19,8 @@ public class LanguagePanel : MonoBehaviour {
         // Assigns this script into the menu manager
         Game.Manager.MenuManager.languagePanel = this;
 
-        // Gets the sprite
-        imageSprite = transform.GetChild(0).GetComponent<Button>();
+        // Gets the button
+        languageButton = transform.GetChild(0).GetComponent<Button>();
         //Gets current laguage from player prefs, by default set to english
         Game.Manager.Language = PlayerPrefs.GetString("Language", "EN");
 
@@ -28,7 +28,7 @@ public class LanguagePanel : MonoBehaviour {
         if (Game.Manager.Language == "CN")
         {
             // Only CN needs changes at start; the scene is built with the English sprites.
-            imageSprite.image.sprite = cnSprite;
+            languageButton.image.sprite = cnSprite;
             ChangeLanguage();
         }
     }
@@ -46,7 +46,7 @@ public class LanguagePanel : MonoBehaviour {
             Game.Manager.Language = "CN";
             // The choice is saved so Start restores it in the next session.
             PlayerPrefs.SetString("Language", "CN");
-            imageSprite.image.sprite = cnSprite;
+            languageButton.image.sprite = cnSprite;
         }
 
         // When the language is chinese
@@ -55,7 +55,7 @@ public class LanguagePanel : MonoBehaviour {
             // Change sprites
             Game.Manager.Language = "EN";
             PlayerPrefs.SetString("Language", "EN");
-            imageSprite.image.sprite = enSprite;
+            languageButton.image.sprite = enSprite;
         }
 
         // Runs after Language is updated, so every panel reads the new value.

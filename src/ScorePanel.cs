@@ -47,10 +47,10 @@ public class ScorePanel : MonoBehaviour {
 	/// <summary>
 	/// A method to post the score
 	/// </summary>
-	/// <param name="time">The current score to display</param>
-	public void PostScore (float time) {
+	/// <param name="score">The current score to display</param>
+	public void PostScore (float score) {
 		// The cast truncates toward zero, so 9.99 is shown as 9.
-		scoreText.text = "Score: " + ((int)time).ToString (); 
+		scoreText.text = "Score: " + ((int)score).ToString (); 
 	}
 
 	/// <summary>

@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class WaypointManager {
     private class Node {
-        public Waypoint node;
+        public Waypoint waypoint;
     }
 
     private Dictionary<Node, Dictionary<Enumerations.neighbors, Waypoint>> adjacencyList = new Dictionary<Node, Dictionary<Enumerations.neighbors, Waypoint>>();
@@ -19,15 +19,15 @@ public class WaypointManager {
     /// </summary>
     public void RegisterSelf(Waypoint waypoint) {
         Node node = new Node();
-        node.node = waypoint;
+        node.waypoint = waypoint;
 
-        Dictionary<Enumerations.neighbors, Waypoint> temp = new Dictionary<Enumerations.neighbors, Waypoint>();
-        temp.Add(Enumerations.neighbors.down, waypoint.neighborDown);
-        temp.Add(Enumerations.neighbors.up, waypoint.neighborUp);
-        temp.Add(Enumerations.neighbors.left, waypoint.neighborLeft);
-        temp.Add(Enumerations.neighbors.right, waypoint.neighborRight);
+        Dictionary<Enumerations.neighbors, Waypoint> neighbors = new Dictionary<Enumerations.neighbors, Waypoint>();
+        neighbors.Add(Enumerations.neighbors.down, waypoint.neighborDown);
+        neighbors.Add(Enumerations.neighbors.up, waypoint.neighborUp);
+        neighbors.Add(Enumerations.neighbors.left, waypoint.neighborLeft);
+        neighbors.Add(Enumerations.neighbors.right, waypoint.neighborRight);
 
-        adjacencyList.Add(node, temp);
+        adjacencyList.Add(node, neighbors);
         nodes.Add(waypoint, node);
     }
 
