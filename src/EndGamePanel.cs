@@ -92,8 +92,7 @@ public class EndGamePanel : MonoBehaviour {
 
     // Sets the high score in end game menu
     private void SetCurrentHighScore () {
-        int value = PlayerPrefs.GetInt ("HighScore", 0);
-        highScore.text = value.ToString ();
+        highScore.text = PlayerPrefs.GetInt ("HighScore", 0).ToString ();
     }
 
     /// <summary>

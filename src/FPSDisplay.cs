@@ -16,8 +16,7 @@ public class FPSDisplay : MonoBehaviour {
             deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
             float msec = deltaTime * 1000.0f;
             float fps = 1.0f / deltaTime;
-            string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
-            FPSText.text = text;
+            FPSText.text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
         }
     }
 }

@@ -151,8 +151,7 @@ public class MainMenuPanel : MonoBehaviour
 	// Sets the current high score in menu
 	private void SetCurrentHighScore ()
 	{
-		int value = PlayerPrefs.GetInt ("HighScore", 0);
-		highScore.text = value.ToString ();
+		highScore.text = PlayerPrefs.GetInt ("HighScore", 0).ToString ();
 	}
 
 	/// <summary>

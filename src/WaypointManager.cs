@@ -44,7 +44,6 @@ public class WaypointManager {
     public Waypoint GetRandomWaypoint() {
         // Every registered waypoint is equally likely. ElementAt walks the dictionary, so each
         // call is linear, and it throws when nothing is registered.
-        var randomWaypoint = nodes.ElementAt(Random.Range(0, nodes.Count)).Key;
-        return randomWaypoint;
+        return nodes.ElementAt(Random.Range(0, nodes.Count)).Key;
     }
 }
