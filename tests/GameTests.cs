@@ -9,7 +9,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of JOBS.md, through the scene the example loads, then the rules they rest on.
+/// One test for each thing the game does, through the scene the example loads, then the rules
+/// they rest on.
 /// </summary>
 public class GameTests : IDisposable {
 
